@@ -1,4 +1,4 @@
-// Stand-in for the game that loads the module: only the types and members that the module uses.
+// Plain stand-in for the game that loads the module.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,7 @@ namespace TaleWorlds.CampaignSystem
 {
     public static class PlayerEncounter
     {
-        public static List<SingleplayerBattleSceneData> Scenes = new List<SingleplayerBattleSceneData>();
+        public static List<SingleplayerBattleSceneData> Scenes;
 
         private static IEnumerable<SingleplayerBattleSceneData> GetPossibleBattleScenesForMapPosition()
         {
