@@ -50,7 +50,7 @@ namespace LetMeSeeTheBattle
                 // Steppe with no forest, whatever terrain the battle is on.
                 SingleplayerBattleSceneData scene = new SingleplayerBattleSceneData("battle_terrain_012", TerrainType.Steppe, null , ForestDensity.None);
                 var scene_role = new SingleplayerBattleSceneData[] { scene };
-                InformationManager.DisplayMessage(new InformationMessage("Let me see the battle: no possible matches were found. Loaded safe terrain", Color.FromUint(0xFF0000)));
+                InformationManager.DisplayMessage(new InformationMessage("Let me see the battle: no possible matches were found. Loaded safe terrain", Color.FromUint(0xFFFF0000)));
                 __result = scene_role;
                 return;
             }

@@ -53,7 +53,7 @@ namespace LetMeSeeTheBattle
         public void FallsBackWhenEveryCandidateIsExcluded()
         {
             Assert.Equal("battle_terrain_012", BattleScene("battle_terrain_004", "battle_terrain_g"));
-            Assert.Equal("[00FF0000] Let me see the battle: no possible matches were found. Loaded safe terrain\n"
+            Assert.Equal("[FFFF0000] Let me see the battle: no possible matches were found. Loaded safe terrain\n"
                 + "[FF42D472] Let me see the battle: scene id battle_terrain_012\n", console.ToString());
         }
     }
