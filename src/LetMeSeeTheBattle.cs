@@ -41,10 +41,10 @@ namespace LetMeSeeTheBattle
 
             // Where is lazy: the filter runs again on each enumeration, including the Count()
             // below and whatever the game does with the result.
-            var new__result = __result.Where(scene => excluded_scenes.All(excl_scene => excl_scene != scene.SceneID));
+            var kept_scenes = __result.Where(scene => excluded_scenes.All(excl_scene => excl_scene != scene.SceneID));
             // When every candidate is excluded, an empty result is replaced by one fixed scene, so
             // the result is never empty.
-            if (new__result.Count() == 0)
+            if (kept_scenes.Count() == 0)
             {
                 // The fallback ignores the map position: it is always battle_terrain_012 tagged as
                 // Steppe with no forest, whatever terrain the battle is on.
@@ -54,7 +54,7 @@ namespace LetMeSeeTheBattle
                 __result = scene_role;
                 return;
             }
-            __result = new__result;
+            __result = kept_scenes;
         }
 
     }
