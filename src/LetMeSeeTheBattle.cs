@@ -49,9 +49,8 @@ namespace LetMeSeeTheBattle
                 // The fallback ignores the map position: it is always battle_terrain_012 tagged as
                 // Steppe with no forest, whatever terrain the battle is on.
                 SingleplayerBattleSceneData scene = new SingleplayerBattleSceneData("battle_terrain_012", TerrainType.Steppe, null , ForestDensity.None);
-                var scene_role = new SingleplayerBattleSceneData[] { scene };
                 InformationManager.DisplayMessage(new InformationMessage("Let me see the battle: no possible matches were found. Loaded safe terrain", Color.FromUint(0xFFFF0000)));
-                __result = scene_role;
+                __result = new SingleplayerBattleSceneData[] { scene };
                 return;
             }
             __result = kept_scenes;
